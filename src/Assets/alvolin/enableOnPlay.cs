@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class enabledOnPlay : MonoBehaviour
+{
+    [SerializeField] SpriteRenderer enableObject;
+    void Start()
+    {
+        enableObject.enabled = true;
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ScalePulser : MonoBehaviour
+{
+    [SerializeField] Transform pulserTransform;
+    [SerializeField] float pulseOutSpeed;
+    [SerializeField] float pulseBackSpeed;
+    [SerializeField] float minScale = 1;
+    [SerializeField] float maxScale = 2;
+
+    void Start()
+    {
+        StartCoroutine(Pulse());
+    }
+
+    private IEnumerator Pulse()
+    {
+        while (pulserTransform.localScale.x < maxScale)
+        {
+            pulserTransform.localScale += new Vector3(pulseOutSpeed, pulseOutSpeed, pulseOutSpeed) * Time.deltaTime;
+            yield return new WaitForEndOfFrame();
+        }
+
+        while (pulserTransform.localScale.x > minScale)
+        {
+            pulserTransform.localScale -= new Vector3(pulseOutSpeed, pulseOutSpeed, pulseOutSpeed) * Time.deltaTime;
+            yield return new WaitForEndOfFrame();
+        }
+        StartCoroutine(Pulse());
+    }
+
+
+}
