@@ -112,10 +112,10 @@ public static class Scenes
 
         Block("Start Block", 0, -0.75f, 2, 0.5f);
         Block("Ground", 30, -1.5f, 90, 1, 11);
-        Block("Wall", -4, 3, 1, 8);
-        GameObject door = Block("Door", 42, 0.5f, 0.5f, 3);
-        door.AddComponent<SwingingDoor>().Set("hinge", Make("Hinge", 42, -1, door.transform).transform).Set("openSpeed", 60).Set("closeSpeed", -60).Set("openAngle", 90);
-        Block("Platform", 38, 1, 2, 0.5f).AddComponent<Alternator>().Set("startingPos", new Vector3(38, 1, 0)).Set("endingPos", new Vector3(38, 4, 0)).Set("speed", 1).Set("waitTime", 1);
+        Block("Wall", -11, 3, 1, 8);
+        GameObject door = Block("Door", -8, 0.5f, 0.5f, 3);
+        door.AddComponent<SwingingDoor>().Set("hinge", Make("Hinge", -8, -1, door.transform).transform).Set("openSpeed", 60).Set("closeSpeed", -60).Set("openAngle", 90);
+        Block("Platform", -4.5f, -0.75f, 2, 0.5f).AddComponent<Alternator>().Set("startingPos", new Vector3(-4.5f, -0.75f, 0)).Set("endingPos", new Vector3(-4.5f, 2.25f, 0)).Set("speed", 1).Set("waitTime", 2);
 
         Carrier[] carriers = new Carrier[6];
         for (int i = 0; i < 6; i++)
@@ -126,15 +126,15 @@ public static class Scenes
         repeater.TextCanvas = Make("Repeater Canvas", 28, 4, repeater.transform);
         repeater.DisplayText = Text("Repeater Text", repeater.TextCanvas.transform);
         repeater.sentences = new[] { "Keep climbing.", "The carriers are watching.", "Do not look down." };
-        GameObject wind = Zone("Wind", 33, 2, 4, 8);
+        GameObject wind = Zone("Wind", 33, 4, 4, 6);
         wind.AddComponent<WindArea>().Set("maxWindForce", 300).Set("minWindForce", -300).Set("windChangeSpeed", 300).Set("windStallTime", 2).Set("alternator", true);
-        Zone("Camera Start", 0, 2, 10, 10).AddComponent<CameraTrigger>().Set("camPos", new Vector3(0, 1, -10));
+        Zone("Camera Start", -3.5f, 2, 17, 10).AddComponent<CameraTrigger>().Set("camPos", new Vector3(0, 1, -10));
         Zone("Camera Follow", 25, 2, 20, 10).AddComponent<CameraTrigger>().Set("follow", true).Set("camPos", new Vector3(0, 0, -10));
-        Zone("End Zone", 50, 2, 2, 8).AddComponent<TerminationStarter>();
+        Zone("End Zone", 44, 2, 2, 8).AddComponent<TerminationStarter>();
         Sprite(Make("Fake Block", 6, 2), 2, 2).gameObject.AddComponent<FakeBlock>();
         Sprite(Zone("Hidden Ledge", 10, 3, 1, 1)).gameObject.AddComponent<ProximityShow>().Set("distance", 3);
-        GameObject popper = Zone("Popper", 14, 3, 1, 1);
-        popper.AddComponent<Popper>().Set("animator", Make("Popper Flower", 14, 3, popper.transform).AddComponent<Animator>());
+        GameObject popper = Zone("Popper", 14, 2, 1, 1);
+        popper.AddComponent<Popper>().Set("animator", Make("Popper Flower", 14, 2, popper.transform).AddComponent<Animator>());
         GameObject light = Make("Light", 20, 4);
         light.AddComponent<Pulse>().Set("light", light.AddComponent<Light>()).Set("maxWaitTime", 3);
         GameObject secret = Make("Secret", 2, 3);
@@ -229,12 +229,12 @@ public static class Scenes
 
     private static void Ending()
     {
+        SpriteRenderer good = Sprite(Make("Good Ending", 0, 0), 8, 4);
+        good.sprite = new Sprite { name = "six carriers heard" };
+        SpriteRenderer bad = Sprite(Make("Bad Ending", 0, 0), 8, 4);
+        bad.sprite = new Sprite { name = "carriers left unheard" };
         GameObject screen = Make("Screen", 0, 0);
         Sprite(screen, 18, 10);
-        GameObject good = Make("Good Ending", 0, 0);
-        GameObject bad = Make("Bad Ending", 0, 0);
-        screen.AddComponent<DemoTerminator>().Set("fadeInSpeed", 0.5f).Set("fadeOutSpeed", 0.5f).Set("goodSprite", Sprite(good, 8, 4)).Set("badSprite", Sprite(bad, 8, 4));
-        Text("Good Ending Text", good.transform, "All six carriers were heard. The tower remembers them.");
-        Text("Bad Ending Text", bad.transform, "Some carriers were never heard. The tower forgets.");
+        screen.AddComponent<DemoTerminator>().Set("fadeInSpeed", 0.5f).Set("fadeOutSpeed", 0.5f).Set("goodSprite", good).Set("badSprite", bad);
     }
 }
