@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 public abstract class Play : IDisposable
 {
-    protected static readonly string[] LaunchRight = { "30 Fire1 RightArrow", "30 Fire1" };
+    protected static readonly string[] LaunchRight = { "30 Fire1 RightArrow", "30 Fire1", "1" };
     protected readonly StringWriter log = new StringWriter();
 
     protected Play()
