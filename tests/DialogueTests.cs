@@ -49,7 +49,7 @@ public class DialogueTests : Play
         Start("Game", "1");
         string[] lines = Find<DialogueRepeater>("Repeater").sentences;
 
-        Run("100");
+        Run("150");
 
         Assert.Contains(Find<TextMeshProUGUI>("Repeater Text").text, lines);
     }

@@ -20,6 +20,10 @@ public class LevelTests : Play
         Assert.True(follow.follow);
         float x = Player.transform.position.x;
         Assert.InRange(Camera.main.transform.position.x, x - 0.5f, x + 0.5f);
+
+        Run("30 Fire1 LeftArrow", "30 Fire1", "150", "30 Fire1 LeftArrow", "30 Fire1", "150");
+        Assert.False(follow.follow);
+        Assert.Equal(new Vector3(0, 1, -10), Camera.main.transform.position);
     }
 
     [Fact]

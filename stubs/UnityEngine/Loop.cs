@@ -40,6 +40,7 @@ namespace UnityEngine
             routines = new List<Routine>();
             touching = new HashSet<(Collider2D, Collider2D)>();
             Input.held = new HashSet<string>();
+            dragged = null;
             PlayerPrefs.prefs = null;
             Time.timeScale = 1;
             frameCount = 0;
