@@ -105,7 +105,7 @@ public static class Scenes
         Make("Scene Loader", 0, 0).AddComponent<SceneLoader>();
         GameObject camera = Make("Main Camera", 0, 1);
         camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 1, -10);
+        camera.transform.localPosition.z = -10;
         camera.AddComponent<Camera>();
         FollowPlayer follow = camera.AddComponent<FollowPlayer>();
         Sprite(Make("Darkness", 0, 1, camera.transform), 18, 10).gameObject.AddComponent<DarknessFilter>();
@@ -170,7 +170,7 @@ public static class Scenes
             .Set("leftArmJoint", left.GetComponent<HingeJoint2D>()).Set("rightArmJoint", right.GetComponent<HingeJoint2D>())
             .Set("torqueMultipler", 20000).Set("latchedGrabRadius", 0.4f)
             .Set("leftArmFoldMinAngle", -90).Set("leftArmFoldMaxAngle", -60).Set("rightArmFoldMinAngle", 60).Set("rightArmFoldMaxAngle", 90)
-            .Set("leftMotorSpeed", -100).Set("rightMotorSpeed", 100);
+            .Set("leftMotorSpeed", -100).Set("rightMotorSpeed", 100).Set("leftReturnAngle", 1).Set("rightReturnAngle", -1);
         follow.Set("player", launcher);
         status.Set("launcher", launcher);
 

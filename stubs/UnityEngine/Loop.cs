@@ -139,10 +139,9 @@ namespace UnityEngine
             Vector3 s = t.localScale;
             text.Append($"{indent}{t.name} ({t.position.x:F2}, {t.position.y:F2}) {t.eulerAngles.z:F0}°");
             text.Append(s == new Vector3(1, 1, 1) ? "" : $" scale {s.x:F2}");
-            foreach (Component c in t.gameObject.components)
+            foreach (string shown in t.gameObject.components.Select(c => c.Show()).Where(s => s != null))
             {
-                string shown = (c as Behaviour)?.enabled == false && !(c is UI.Graphic) ? null : c.Show();
-                text.Append(shown == null ? "" : " | " + shown);
+                text.Append(" | " + shown);
             }
             text.AppendLine();
             foreach (Transform child in t.children)
