@@ -139,7 +139,7 @@ namespace UnityEngine
             Vector3 s = t.localScale;
             text.Append($"{indent}{t.name} ({t.position.x:F2}, {t.position.y:F2}) {t.eulerAngles.z:F0}°");
             text.Append(s == new Vector3(1, 1, 1) ? "" : $" scale {s.x:F2}");
-            foreach (string shown in t.gameObject.components.Select(c => c.Show()).Where(s => s != null))
+            foreach (string shown in t.gameObject.components.Select(c => c.Show()).Where(line => line != null))
             {
                 text.Append(" | " + shown);
             }
