@@ -234,31 +234,20 @@ namespace UnityEngine
             pending = null;
         }
 
-        private static bool Within(Transform t, Transform root)
-        {
-            for (; t != null; t = t.parent)
-            {
-                if (t == root)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         private static void Physics()
         {
             List<Collider2D> colliders = Found<Collider2D>().Where(c => c.enabled).ToList();
             foreach (Rigidbody2D body in Found<Rigidbody2D>().Where(b => !b.isKinematic && b.constraints != RigidbodyConstraints2D.FreezeAll))
             {
                 Transform t = body.transform;
+                List<Transform> own = t.Tree().ToList();
                 Vector3 p = t.position;
                 Vector3 a = t.eulerAngles;
                 body.velocity += new Vector2(0, -9.81f) * Time.deltaTime;
                 t.position = p + (Vector3)(body.velocity * Time.deltaTime);
                 t.eulerAngles = a + new Vector3(0, 0, body.angularVelocity * Time.deltaTime);
                 bool blocked = colliders.Any(c => c.gameObject == body.gameObject && !c.isTrigger
-                    && colliders.Any(o => !o.isTrigger && !Within(o.transform, t) && c.Overlaps(o)));
+                    && colliders.Any(o => !o.isTrigger && !own.Contains(o.transform) && c.Overlaps(o)));
                 if (blocked)
                 {
                     t.position = p;
