@@ -217,7 +217,6 @@ public static class Scenes
         Sprite(arm, 0.4f, 0.2f);
         arm.AddComponent<Rigidbody2D>().isKinematic = true;
         arm.AddComponent<CircleCollider2D>().radius = 0.15f;
-        arm.AddComponent<PolygonCollider2D>().size = new Vector2(0.2f, 0.2f);
         arm.AddComponent<HingeJoint2D>();
         GameObject hand = Make(name + " Hand", 0.45f * side, -0.45f, arm.transform);
         hand.AddComponent<HingeJoint2D>().enabled = false;

@@ -19,13 +19,20 @@ public class DialogueTests : Play
         Assert.Equal(sentences[0], text.text);
         Run("1 Ungrab", "1");
         Assert.StartsWith(text.text, sentences[1]);
+        Run("90");
+        Assert.Equal(sentences[1], text.text);
 
-        Run("200");
+        Run("110");
         Assert.Null(Loop.Find("Carrier 0 Canvas"));
         Assert.NotNull(Loop.Find("Carrier 0 Body"));
         Assert.Contains("doneTalking=True", Shown("Carrier 0"));
         Assert.True(Status.cInts[0]);
-        Assert.True(Find<SwingingDoor>("Door").open);
+        SwingingDoor door = Find<SwingingDoor>("Door");
+        Assert.True(door.open);
+
+        door.CloseDoor();
+        Run("150", "1 Ungrab");
+        Assert.False(door.open);
     }
 
     [Fact]
@@ -49,8 +56,15 @@ public class DialogueTests : Play
         Start("Game", "1");
         string[] lines = Find<DialogueRepeater>("Repeater").sentences;
 
-        Run("150");
+        Run("130");
+        TextMeshProUGUI text = Find<TextMeshProUGUI>("Repeater Text");
+        Assert.Contains(text.text, lines);
 
-        Assert.Contains(Find<TextMeshProUGUI>("Repeater Text").text, lines);
+        Run("1 Ungrab");
+        Player.transform.position = new Vector3(20, 0, 0);
+        Run("1");
+        Player.transform.position = new Vector3(28, 0, 0);
+        Run("150");
+        Assert.Contains(text.text, lines);
     }
 }

@@ -73,6 +73,9 @@ public class LaunchTests : Play
         Assert.Equal(60, arm.limits.min);
         Assert.True(arm.useMotor);
         Assert.False(Find<CircleCollider2D>("Right Arm").enabled);
+
+        Run("1");
+        Assert.True(Find<CircleCollider2D>("Right Arm").enabled);
     }
 
     [Fact]

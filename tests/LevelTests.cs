@@ -100,5 +100,6 @@ public class LevelTests : Play
         Vector3 position = Loop.Find("Drag Me").transform.position;
         Assert.Equal(0, position.x, 2);
         Assert.Equal(1, position.y, 2);
+        Assert.Equal(0, position.z, 2);
     }
 }

@@ -59,6 +59,20 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void TheSelectionStepsBackOffAButtonAtTheBottomThatIsNotInteractable()
+    {
+        Save(0, 0);
+        Start("Game Select", "1");
+        Find<Button>("Quit").interactable = false;
+
+        Run("1 DownArrow", "1", "1 DownArrow", "1");
+        Assert.Equal(1, Object.FindObjectOfType<ButtonSelector>().selectedButton);
+
+        Run("1 Fire1", "1");
+        Assert.NotNull(Loop.Find("Player"));
+    }
+
+    [Fact]
     public void NewGameDeletesTheSaveAndLoadsAFreshGame()
     {
         Save(20, 0, 0);

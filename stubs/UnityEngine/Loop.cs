@@ -160,6 +160,11 @@ namespace UnityEngine
             Resume(new Routine { owner = owner, steps = steps });
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            routines.RemoveAll(r => r.owner == owner);
+        }
+
         private static bool Alive(Component c)
         {
             return c && c.gameObject.activeInHierarchy;

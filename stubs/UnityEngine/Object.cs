@@ -166,6 +166,11 @@ namespace UnityEngine
         {
             Loop.StartCoroutine(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Loop.StopCoroutines(this);
+        }
     }
 
     public enum Space

@@ -107,10 +107,6 @@ namespace UnityEngine
         }
     }
 
-    public class PolygonCollider2D : BoxCollider2D
-    {
-    }
-
     public struct RaycastHit2D
     {
         public Collider2D collider;

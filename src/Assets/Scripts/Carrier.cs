@@ -32,8 +32,8 @@ public class Carrier : MonoBehaviour
         Debug.Log(gameObject.name + " has been interacted with: " + cInted);
         if (cInted == true)
         {
-            gameObject.SetActive(false);
             gameObject.GetComponentInChildren<DialogueManager>().Post();
+            gameObject.SetActive(false);
         } else
         {
             gameObject.SetActive(true);

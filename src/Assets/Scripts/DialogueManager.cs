@@ -34,11 +34,11 @@ public class DialogueManager : MonoBehaviour
         {
             if (Input.GetButtonDown("Ungrab"))
             {
-                
+                StopAllCoroutines();
+                waiting = false;
                 NextSentence();
             }
-
-            if(!waiting)
+            else if(!waiting)
             {
                 StartCoroutine(AutoContinue());
             }
@@ -74,6 +74,7 @@ public class DialogueManager : MonoBehaviour
         else
         {
             TextCanvas.SetActive(false);
+            DisplayText.text = "";
             Post();
         }
     }

@@ -45,11 +45,11 @@ public class DialogueRepeater : MonoBehaviour
         {
             if (Input.GetButtonDown("Ungrab"))
             {
-                
+                StopAllCoroutines();
+                waiting = false;
                 NextSentence();
             }
-
-            if(!waiting)
+            else if(!waiting)
             {
                 StartCoroutine(AutoContinue());
             }

@@ -292,10 +292,10 @@ public class Launcher : MonoBehaviour
                 leftArmJoint.motor = motor;
                 leftArmJoint.useMotor = false;
             }
-            PolygonCollider2D collider;
-            collider = hand.GetComponent<PolygonCollider2D>();
+            CircleCollider2D collider;
+            collider = hand.GetComponent<CircleCollider2D>();
             collider.enabled = true;
-            collider = hand1.GetComponent<PolygonCollider2D>();
+            collider = hand1.GetComponent<CircleCollider2D>();
             collider.enabled = true;
         }
     }

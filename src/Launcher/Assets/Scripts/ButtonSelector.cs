@@ -24,7 +24,7 @@ public class ButtonSelector : MonoBehaviour
         if (!buttons[selectedButton].interactable)
         {
             UnityEngine.Debug.Log("Selected button not interatable");
-            selectedButton -= 1;
+            selectedButton += selectedButton > 0 ? -1 : 1;
         }
     }
 

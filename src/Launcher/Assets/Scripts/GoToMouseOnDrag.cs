@@ -18,7 +18,9 @@ public class GoToMouseOnDrag : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 mousePoint = Input.mousePosition;
+        mousePoint.z = transform.position.z - Camera.main.transform.position.z;
+        transform.position = Camera.main.ScreenToWorldPoint(mousePoint);
     }
 
 }
