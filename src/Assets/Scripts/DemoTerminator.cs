@@ -20,9 +20,9 @@ public class DemoTerminator : MonoBehaviour
         badSprite.color = Color.black;
         GameData gameData = SaveSystem.LoadData(FindObjectOfType<GameStatus>());
         bool allCInted = true;
-        foreach (bool cInt in gameData.cInts)
+        foreach (bool cInted in gameData.cInts)
         {
-            if(!cInt)
+            if(!cInted)
             {
                 allCInted = false;
             }

@@ -57,34 +57,34 @@ public class Jumper : MonoBehaviour
            
             hand.grabRadius = latchedGrabRadius;
 
-            Rigidbody2D h1 = hand.collidingWall;
-            hand.grabFixedJoint.connectedBody = h1;
-            Vector2 dist = new Vector2(hand.transform.position.x - h1.GetComponent<Transform>().position.x, hand.transform.position.y - h1.GetComponent<Transform>().position.y);
+            Rigidbody2D surface = hand.collidingWall;
+            hand.grabFixedJoint.connectedBody = surface;
+            Vector2 dist = new Vector2(hand.transform.position.x - surface.GetComponent<Transform>().position.x, hand.transform.position.y - surface.GetComponent<Transform>().position.y);
             float radius = Vector2.Distance(Vector2.zero, dist);
             Debug.Log("Radius = " + radius);
 
-            float angle = Mathf.Atan2(hand.transform.position.y - h1.GetComponent<Transform>().position.y, hand.transform.position.x - h1.GetComponent<Transform>().position.x);
+            float angle = Mathf.Atan2(hand.transform.position.y - surface.GetComponent<Transform>().position.y, hand.transform.position.x - surface.GetComponent<Transform>().position.x);
 
             Debug.Log("Angle = " + (angle * Mathf.Rad2Deg));
-            Debug.Log("Block angle = " + (h1.transform.eulerAngles.z * Mathf.Rad2Deg));
-            hand.grabFixedJoint.connectedAnchor = new Vector2(radius * Mathf.Cos(angle - h1.transform.eulerAngles.z * Mathf.Deg2Rad), radius * Mathf.Sin(angle - h1.transform.eulerAngles.z * Mathf.Deg2Rad));
+            Debug.Log("Block angle = " + (surface.transform.eulerAngles.z * Mathf.Rad2Deg));
+            hand.grabFixedJoint.connectedAnchor = new Vector2(radius * Mathf.Cos(angle - surface.transform.eulerAngles.z * Mathf.Deg2Rad), radius * Mathf.Sin(angle - surface.transform.eulerAngles.z * Mathf.Deg2Rad));
 
             hand.grabFixedJoint.enabled = true;
             Debug.Log("Setting connect anchor to " + hand.grabJoint.connectedAnchor);
 
             hand1.grabRadius = latchedGrabRadius;
 
-            h1 = hand1.collidingWall;
-            hand1.grabFixedJoint.connectedBody = h1;
-            dist = new Vector2(hand1.transform.position.x - h1.GetComponent<Transform>().position.x, hand1.transform.position.y - h1.GetComponent<Transform>().position.y);
+            surface = hand1.collidingWall;
+            hand1.grabFixedJoint.connectedBody = surface;
+            dist = new Vector2(hand1.transform.position.x - surface.GetComponent<Transform>().position.x, hand1.transform.position.y - surface.GetComponent<Transform>().position.y);
             radius = Vector2.Distance(Vector2.zero, dist);
             Debug.Log("Radius = " + radius);
 
-            angle = Mathf.Atan2(hand1.transform.position.y - h1.GetComponent<Transform>().position.y, hand1.transform.position.x - h1.GetComponent<Transform>().position.x);
+            angle = Mathf.Atan2(hand1.transform.position.y - surface.GetComponent<Transform>().position.y, hand1.transform.position.x - surface.GetComponent<Transform>().position.x);
 
             Debug.Log("Angle = " + (angle * Mathf.Rad2Deg));
-            Debug.Log("Block angle = " + (h1.transform.eulerAngles.z * Mathf.Rad2Deg));
-            hand1.grabFixedJoint.connectedAnchor = new Vector2(radius * Mathf.Cos(angle - h1.transform.eulerAngles.z * Mathf.Deg2Rad), radius * Mathf.Sin(angle - h1.transform.eulerAngles.z * Mathf.Deg2Rad));
+            Debug.Log("Block angle = " + (surface.transform.eulerAngles.z * Mathf.Rad2Deg));
+            hand1.grabFixedJoint.connectedAnchor = new Vector2(radius * Mathf.Cos(angle - surface.transform.eulerAngles.z * Mathf.Deg2Rad), radius * Mathf.Sin(angle - surface.transform.eulerAngles.z * Mathf.Deg2Rad));
 
             hand1.grabFixedJoint.enabled = true;
             Debug.Log("Setting connect anchor to " + hand1.grabJoint.connectedAnchor);
@@ -113,11 +113,11 @@ public class Jumper : MonoBehaviour
         {
             if (Input.GetAxis("Horizontal") > 0)
             {
-                transform.position = Vector2.MoveTowards((Vector2)transform.position, new Vector2(transform.position.x + 10f, transform.position.y), walkingSpeed * Time.deltaTime);
+                transform.position = Vector2.MoveTowards(transform.position, new Vector2(transform.position.x + 10f, transform.position.y), walkingSpeed * Time.deltaTime);
             }
             else if (Input.GetAxis("Horizontal") < 0)
             {
-                transform.position = Vector2.MoveTowards((Vector2)transform.position, new Vector2(transform.position.x - 10f, transform.position.y), walkingSpeed * Time.deltaTime);
+                transform.position = Vector2.MoveTowards(transform.position, new Vector2(transform.position.x - 10f, transform.position.y), walkingSpeed * Time.deltaTime);
             }
         }
     }
@@ -154,7 +154,7 @@ public class Jumper : MonoBehaviour
 
     void FullUngrab()
     {
-        Grabber[] grabbers = FindObjectsOfType<Grabber>(); ;
+        Grabber[] grabbers = FindObjectsOfType<Grabber>();
         foreach (Grabber g in grabbers)
         {
             g.grabJoint.enabled = false;

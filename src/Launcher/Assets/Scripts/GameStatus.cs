@@ -87,11 +87,11 @@ public class GameStatus : MonoBehaviour
         launcher.SetPlayerPos(playerPosition, playerRotation);
 
         cInts = gameData.cInts;
-        Carrier[] cInteractions = FindObjectsOfType<Carrier>();
-        Debug.Log("Carriers detected: " + cInteractions.Length);
-        foreach (Carrier cInt in cInteractions)
+        Carrier[] carriers = FindObjectsOfType<Carrier>();
+        Debug.Log("Carriers detected: " + carriers.Length);
+        foreach (Carrier carrier in carriers)
         {
-            cInt.SetInted();
+            carrier.SetInted();
         }
     }
 
