@@ -198,7 +198,7 @@ public class Launcher : MonoBehaviour
 
     RaycastHit2D GroundCast()
     {
-        int layerMask = 3072; //aileayers 10 and 11
+        int layerMask = 3072; //layers 10 and 11
         float dist = 1.5f;
         Debug.DrawRay(transform.position, -transform.up * dist, Color.red);
         return Physics2D.Raycast(transform.position, -transform.up, dist, layerMask);
@@ -206,7 +206,7 @@ public class Launcher : MonoBehaviour
 
     RaycastHit2D CheckRaycast()
     {
-        int layerMask = 3072; //aileayers 10 and 11
+        int layerMask = 3072; //layers 10 and 11
         float dist = 1f;
         Debug.DrawRay(transform.position, Vector2.down, Color.blue);
         return Physics2D.Raycast(transform.position, Vector2.down, dist, layerMask);
@@ -237,11 +237,8 @@ public class Launcher : MonoBehaviour
                 leftArmJoint.motor = motor;
                 leftArmJoint.useMotor = true;
 
-            CircleCollider2D collider;
-            collider = hand.GetComponent<CircleCollider2D>();
-            collider.enabled = false;
-            collider = hand1.GetComponent<CircleCollider2D>();
-            collider.enabled = false;
+            hand.GetComponent<CircleCollider2D>().enabled = false;
+            hand1.GetComponent<CircleCollider2D>().enabled = false;
 
             Debug.Log("(fold) Folding");
         }
@@ -292,11 +289,8 @@ public class Launcher : MonoBehaviour
                 leftArmJoint.motor = motor;
                 leftArmJoint.useMotor = false;
             }
-            CircleCollider2D collider;
-            collider = hand.GetComponent<CircleCollider2D>();
-            collider.enabled = true;
-            collider = hand1.GetComponent<CircleCollider2D>();
-            collider.enabled = true;
+            hand.GetComponent<CircleCollider2D>().enabled = true;
+            hand1.GetComponent<CircleCollider2D>().enabled = true;
         }
     }
 
